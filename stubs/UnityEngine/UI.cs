@@ -37,13 +37,14 @@ namespace UnityEngine.UI
         private int selected;
 
         /// <summary>
-        /// Setting a new value fires onValueChanged with it, as a user's pick does.
+        /// Setting a new value, kept within the options, fires onValueChanged with it, as a user's pick does.
         /// </summary>
         public int value
         {
             get => selected;
             set
             {
+                value = Math.Clamp(value, 0, options.Count - 1);
                 if (value != selected)
                 {
                     selected = value;
