@@ -14,10 +14,10 @@ namespace UnityEngine
     public static class Engine
     {
         internal static readonly List<GameObject> objects = new List<GameObject>();
-        private static readonly List<PendingInvoke> invokes = new List<PendingInvoke>();
-        private static double now;
+        internal static readonly List<PendingInvoke> invokes = new List<PendingInvoke>();
+        internal static double now;
 
-        private class PendingInvoke
+        internal class PendingInvoke
         {
             public MonoBehaviour behaviour;
             public string name;
@@ -136,20 +136,6 @@ namespace UnityEngine
             }
         }
 
-        internal static void Invoke(MonoBehaviour behaviour, string name, float delay, float? interval)
-        {
-            invokes.Add(new PendingInvoke { behaviour = behaviour, name = name, due = now + delay, interval = interval });
-        }
-
-        internal static bool IsInvoking(MonoBehaviour behaviour, string name)
-        {
-            return invokes.Any(i => i.behaviour == behaviour && i.name == name);
-        }
-
-        internal static void CancelInvoke(MonoBehaviour behaviour, string name)
-        {
-            invokes.RemoveAll(i => i.behaviour == behaviour && i.name == name);
-        }
     }
 
     public class Object
@@ -219,22 +205,22 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time)
         {
-            Engine.Invoke(this, methodName, time, null);
+            Engine.invokes.Add(new Engine.PendingInvoke { behaviour = this, name = methodName, due = Engine.now + time });
         }
 
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
-            Engine.Invoke(this, methodName, time, repeatRate);
+            Engine.invokes.Add(new Engine.PendingInvoke { behaviour = this, name = methodName, due = Engine.now + time, interval = repeatRate });
         }
 
         public bool IsInvoking(string methodName)
         {
-            return Engine.IsInvoking(this, methodName);
+            return Engine.invokes.Any(i => i.behaviour == this && i.name == methodName);
         }
 
         public void CancelInvoke(string methodName)
         {
-            Engine.CancelInvoke(this, methodName);
+            Engine.invokes.RemoveAll(i => i.behaviour == this && i.name == methodName);
         }
     }
 
