@@ -42,7 +42,7 @@ namespace UnityEngine
         public static void Frame(float deltaTime)
         {
             Time.deltaTime = deltaTime;
-            var behaviours = objects.SelectMany(o => o.components).OfType<MonoBehaviour>().ToList();
+            var behaviours = All<MonoBehaviour>();
 
             foreach (var behaviour in behaviours.Where(b => !b.started))
             {
@@ -120,7 +120,7 @@ namespace UnityEngine
             }
 
             var point = camera.ScreenToWorldPoint(Input.mousePosition);
-            foreach (var collider in objects.SelectMany(o => o.components).OfType<BoxCollider2D>().ToList())
+            foreach (var collider in All<BoxCollider2D>())
             {
                 var centre = collider.transform.position;
                 var over = Math.Abs(point.x - centre.x - collider.offset.x) <= collider.size.x / 2
@@ -136,6 +136,10 @@ namespace UnityEngine
             }
         }
 
+        private static List<T> All<T>()
+        {
+            return objects.SelectMany(o => o.components).OfType<T>().ToList();
+        }
     }
 
     public class Object
@@ -205,12 +209,17 @@ namespace UnityEngine
 
         public void Invoke(string methodName, float time)
         {
-            Engine.invokes.Add(new Engine.PendingInvoke { behaviour = this, name = methodName, due = Engine.now + time });
+            Schedule(methodName, time, null);
         }
 
         public void InvokeRepeating(string methodName, float time, float repeatRate)
         {
-            Engine.invokes.Add(new Engine.PendingInvoke { behaviour = this, name = methodName, due = Engine.now + time, interval = repeatRate });
+            Schedule(methodName, time, repeatRate);
+        }
+
+        private void Schedule(string methodName, float time, float? interval)
+        {
+            Engine.invokes.Add(new Engine.PendingInvoke { behaviour = this, name = methodName, due = Engine.now + time, interval = interval });
         }
 
         public bool IsInvoking(string methodName)
