@@ -165,7 +165,7 @@ public class GameTests
     public void CSavesAndLLoadsThePattern()
     {
         File.Delete("output4.txt");
-        Assert.Contains("FileNotFoundException", Output("key L"));
+        Assert.Empty(Output("key L"));
         Play("left 3 3");
         Assert.True(Live(3, 3));
 

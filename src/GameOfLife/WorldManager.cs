@@ -164,10 +164,16 @@ namespace GameOfLife
 
         /// <summary>
         /// Reads values in the same order SaveState writes; a file with fewer values than cells
-        /// throws, and any nonzero value counts as live.
+        /// throws, and any nonzero value counts as live. With no saved file there is nothing to
+        /// load.
         /// </summary>
         private void LoadState(string file)
         {
+            if (!File.Exists(file))
+            {
+                return;
+            }
+
             var values = File.ReadAllText(file).Split(' ');
 
             var val = -1;
