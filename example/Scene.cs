@@ -99,10 +99,12 @@ public static class Scene
     /// </summary>
     private static void Show()
     {
+        // WorldManager sizes the collider to the grid.
+        var size = grid.GetComponent<BoxCollider2D>().size;
         var tilemap = grid.GetComponent<Tilemap>();
-        for (var y = 99; y >= 0; y--)
+        for (var y = (int) size.y - 1; y >= 0; y--)
         {
-            Console.WriteLine(string.Concat(Enumerable.Range(0, 150).Select(x => tilemap.GetTile(new Vector3Int(x, y, 0))?.art ?? " ")));
+            Console.WriteLine(string.Concat(Enumerable.Range(0, (int) size.x).Select(x => tilemap.GetTile(new Vector3Int(x, y, 0))?.art ?? " ")));
         }
 
         var dropdown = Dropdown();
