@@ -144,14 +144,12 @@ namespace GameOfLife
         /// </summary>
         private void SaveState()
         {
-            var counter = 0;
             var tmp = "";
             for (var i = 0; i < world.GetLength(0); i++)
             {
                 for (var j = 0; j < world.GetLength(1); j++)
                 {
                     tmp += " " + world[i, j];
-                    counter++;
                 }
             }
 
