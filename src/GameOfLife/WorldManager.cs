@@ -144,20 +144,20 @@ namespace GameOfLife
         /// </summary>
         private void SaveState()
         {
-            var tmp = "";
+            var text = "";
             for (var i = 0; i < world.GetLength(0); i++)
             {
                 for (var j = 0; j < world.GetLength(1); j++)
                 {
-                    tmp += " " + world[i, j];
+                    text += " " + world[i, j];
                 }
             }
 
             // Drops the leading space added before the first value; an empty world would make this
             // throw.
-            tmp = tmp.Remove(0, 1);
+            text = text.Remove(0, 1);
 
-            File.WriteAllText("output4.txt", tmp);
+            File.WriteAllText("output4.txt", text);
         }
 
         /// <summary>
@@ -174,13 +174,13 @@ namespace GameOfLife
 
             var values = File.ReadAllText(file).Split(' ');
 
-            var val = -1;
+            var index = -1;
             for (var i = 0; i < world.GetLength(0); i++)
             {
                 for (var j = 0; j < world.GetLength(1); j++)
                 {
-                    val++;
-                    if (int.Parse(values[val]) == 0)
+                    index++;
+                    if (int.Parse(values[index]) == 0)
                     {
                         PutDeadTile(i, j);
                     }
